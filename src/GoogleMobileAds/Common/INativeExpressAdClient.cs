@@ -1,0 +1,34 @@
+using System;
+
+using GoogleMobileAds.Api;
+
+using UnityEngine;
+
+namespace GoogleMobileAds.Common
+{
+    public interface INativeExpressAdClient
+    {
+        event EventHandler<EventArgs> OnAdLoaded;
+        event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        event EventHandler<EventArgs> OnAdOpening;
+        event EventHandler<EventArgs> OnAdClosed;
+        event EventHandler<EventArgs> OnAdLeavingApplication;
+
+        /// <summary>
+        /// The two overloads place the view either at a preset AdPosition or at explicit x and y
+        /// coordinates.
+        /// </summary>
+        void CreateNativeExpressAdView(string adUnitId, AdSize adSize, AdPosition position);
+
+        void CreateNativeExpressAdView(string adUnitId, AdSize adSize, int x, int y);
+
+        void LoadAd(AdRequest request);
+        /// <summary>
+        /// Show and Hide toggle the view's visibility, while Destroy releases it.
+        /// </summary>
+        void ShowNativeExpressAdView();
+        void HideNativeExpressAdView();
+        void DestroyNativeExpressAdView();
+
+    }
+}
