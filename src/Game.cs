@@ -10,6 +10,12 @@ using UnityEngine.Audio;
 
 public class Game : MonoBehaviour {
 
+	public static class TypeOfGame
+	{
+		public const int Classic = 0;
+		public const int Arcade = 1;
+	}
+
 	public string levelKey = string.Empty;
 	public bool menuFirstTime = true;
 	public Image blackfadeimage;

@@ -51,8 +51,8 @@ public class MenuButtons : MonoBehaviour
         NumberOfLevels = 8;
 
         levelPanels = new GameObject[NumberOfLevels];
-        MenuLevelPanel[] gameobjectpull = new MenuLevelPanel[NumberOfLevels];
-        gameobjectpull = arcadeLevelPanelParent.GetComponentsInChildren<MenuLevelPanel>(true);
+        ArcadeMenuLevelPanel[] gameobjectpull = new ArcadeMenuLevelPanel[NumberOfLevels];
+        gameobjectpull = arcadeLevelPanelParent.GetComponentsInChildren<ArcadeMenuLevelPanel>(true);
 
         for (int i = 0; i <= NumberOfLevels - 1; i++)
         {

@@ -14,9 +14,9 @@ public class menustats : MonoBehaviour {
 
 	// Use this for initialization
 	void OnEnable () {
-		// Refreshed on every enable so the panel shows current saved stats. Missing keys fall back
-		// to 0 or empty text.
-		overallhighscorelabel.text =  PlayerPrefs.GetInt ("OverallHighScore", 0).ToString() + " " + PlayerPrefs.GetString("OverallHighScoreLabel", "");
+		// Refreshed on every enable so the panel shows current saved stats: the score and the jump
+		// that Game saved under OverallHighScoreLevel. Missing keys fall back to 0 or empty text.
+		overallhighscorelabel.text =  PlayerPrefs.GetInt ("OverallHighScore", 0).ToString() + " " + PlayerPrefs.GetString("OverallHighScoreLevel", "");
 		overallhighmultiplierlabel.text = PlayerPrefs.GetFloat("OverallHighMultiplier", 0) + "X";
 		// Shown as flips/flops, for example 12/3. Nothing is divided, so zero flops needs no
 		// guard.
