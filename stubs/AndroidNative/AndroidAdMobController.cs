@@ -1,4 +1,4 @@
-// Stand-in for the Android Native plugin's AdMob controller: rewarded videos and interstitials load on the next frame; shown, a rewarded video rewards and closes, an interstitial closes; each ad shown is written to standard error.
+// Stand-in for the Android Native plugin's AdMob controller: rewarded videos and interstitials load on the next frame; shown, a rewarded video plays through the next frame, then rewards and closes, an interstitial closes; each ad shown is written to standard error.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -50,10 +50,16 @@ public class AndroidAdMobController : MonoBehaviour {
 		OnRewardedVideoLoaded();
 	}
 
+	// The video plays through the next frame, then rewards and closes.
 	public void ShowRewardedVideo () {
 		if (!rewardedVideoReady) return;
 		rewardedVideoReady = false;
 		Console.Error.WriteLine("ad: rewarded video " + RewardedVideoAdUnitId);
+		StartCoroutine(PlayRewardedVideo());
+	}
+
+	IEnumerator PlayRewardedVideo () {
+		yield return null;
 		OnRewarded("reward", 1);
 		OnRewardedVideoAdClosed();
 	}
