@@ -1805,7 +1805,7 @@ LevelStarScores[0,2,2] = 300;
 			healthHeart.GetComponent<Image>().DOColor(newColour1, 1.5f).SetEase(Ease.InOutCubic).SetLoops(20, LoopType.Yoyo).SetId(12);
 			healthBarBoarder.GetComponent<Image>().DOColor(newColour1, 1.5f).SetEase(Ease.InOutCubic).SetLoops(20, LoopType.Yoyo).SetId(13);
 		}
-		else
+		else if (health >= 30)
 		{
 			DOTween.Complete(11);
 			DOTween.Complete(12);
