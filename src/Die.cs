@@ -90,7 +90,7 @@ public class Die : MonoBehaviour {
 		}
 
 		//THIS IS USED TO DO DAMAGE TO PLAYER WHEN PLAYER IS ON FALLING STATE
-		if(col.relativeVelocity.magnitude>5 && jumpScript.isCrashing && gameScript.gameMode == 1){
+		else if(col.relativeVelocity.magnitude>5 && jumpScript.isCrashing && gameScript.gameMode == 1){
 			gameScript.MoveHealth (col.relativeVelocity.magnitude, gameObject.name);
 		}
 					

@@ -1338,7 +1338,7 @@ LevelStarScores[0,2,2] = 300;
 			JumpNumber++;
 			NextJump(JumpNumber);
 		} else
-		if (Level == 7)
+		if (Level == 8)
 		{
 			KillFinish();
 			Level = 1;

@@ -216,8 +216,8 @@ public class PlayTests
     {
         Host host = InArcade();
         host.Do("key space", "hit Head 30");
-        Assert.Equal(80f, host.game.health);
-        for (int i = 0; i < 4; i++) host.Do("key space", "hit Head 30");
+        Assert.Equal(90f, host.game.health);
+        for (int i = 0; i < 9; i++) host.Do("key space", "hit Head 30");
         host.Run("wait 1");
         Assert.Equal(("Game Over", "Play Again"), (Label(host, "PanelTitle"), Label(host, "ButtonLabel")));
         Assert.False(PlayerPrefs.HasKey("ALC1") || PlayerPrefs.HasKey("ALS1"));
@@ -232,9 +232,9 @@ public class PlayTests
     {
         Host host = InArcade();
         Image bar = host.game.healthBar.GetComponent<Image>();
-        for (int i = 0; i < 3; i++) host.Do("key space", "hit Head 30");
+        for (int i = 0; i < 7; i++) host.Do("key space", "hit Head 30");
         host.Run("wait 0.75");
-        Assert.Equal((40f, Color.white), (host.game.health, bar.color));
+        Assert.Equal((30f, Color.white), (host.game.health, bar.color));
         host.Do("key space", "hit Head 30", "wait 0.75");
         Assert.Equal(20f, host.game.health);
         Assert.NotEqual(Color.white, bar.color);
