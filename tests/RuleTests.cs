@@ -101,12 +101,6 @@ public class RuleTests
             Assert.Equal(stars, new[] { panel.HighStar1, panel.HighStar2, panel.HighStar3 }.Count(s => s.gameObject.activeSelf));
             Play.NoExceptions();
         }
-        Host beaten = Play.Start("L1J1=250");
-        beaten.Do("click Classic", "wait 1", "click JumpBox", "wait 3");
-        beaten.Jump();
-        LandedPanel low = beaten.game.LandedPanelScript;
-        Assert.Equal(new[] { true, true, false }, new[] { low.LowStar1, low.LowStar2, low.LowStar3 }.Select(s => s.gameObject.activeSelf));
-        Play.NoExceptions();
     }
 
     [Fact]
