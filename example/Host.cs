@@ -107,15 +107,15 @@ public class Host
         if (!game.Player) return "no jumper";
         Jump jump = game.JumpScript;
         foreach (Rigidbody body in jump.GetComponentsInChildren<Rigidbody>()) body.velocity = Vector3.zero;
-        if (onFinish) Engine.Send(game.Finishes[game.JumpNumber - 1], "OnTriggerEnter", jump.backFoot.transform.Find("FootBackCollider").GetComponent<Collider>());
+        if (onFinish) game.Finishes[game.JumpNumber - 1].SendMessage("OnTriggerEnter", jump.backFoot.transform.Find("FootBackCollider").GetComponent<Collider>());
         var touch = new Collision
         {
             relativeVelocity = Vector3.up * 2,
             contacts = new[] { new ContactPoint { point = jump.NeckChest.transform.position + Vector3.down, normal = Vector3.up } },
             collider = ground
         };
-        Engine.Send(jump.backFoot.gameObject, "OnCollisionEnter", touch);
-        Engine.Send(jump.frontFoot.gameObject, "OnCollisionEnter", touch);
+        jump.backFoot.gameObject.SendMessage("OnCollisionEnter", touch);
+        jump.frontFoot.gameObject.SendMessage("OnCollisionEnter", touch);
         Engine.Step();
         return jump.isLanding ? "landed" + (onFinish ? " on the finish" : " off the finish") : "touched down";
     }
@@ -131,7 +131,7 @@ public class Host
             contacts = new[] { new ContactPoint { point = found.position, normal = Vector3.up } },
             collider = ground
         };
-        Engine.Send(found.gameObject, "OnCollisionEnter", col);
+        found.gameObject.SendMessage("OnCollisionEnter", col);
         Engine.Step();
         return part + " hit at " + speed;
     }

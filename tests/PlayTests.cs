@@ -298,11 +298,11 @@ public class PlayTests
         Assert.Equal("0 / 1", Label(host, "CheckpointNumber"));
         GameObject checkpoint = GameObject.FindGameObjectWithTag("Checkpoint");
         Collider foot = host.game.JumpScript.backFoot.transform.Find("FootBackCollider").GetComponent<Collider>();
-        Engine.Send(checkpoint, "OnTriggerEnter", GameObject.Find("Ground").GetComponent<Collider>());
+        checkpoint.SendMessage("OnTriggerEnter", GameObject.Find("Ground").GetComponent<Collider>());
         Assert.False(host.game.onCheckpoint);
-        Engine.Send(checkpoint, "OnTriggerEnter", foot);
+        checkpoint.SendMessage("OnTriggerEnter", foot);
         Assert.True(host.game.onCheckpoint);
-        Engine.Send(checkpoint, "OnTriggerExit", foot);
+        checkpoint.SendMessage("OnTriggerExit", foot);
         Assert.False(host.game.onCheckpoint);
         host.Run("click Back");
         Assert.Null(Label(host, "CheckpointNumber"));

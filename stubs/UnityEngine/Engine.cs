@@ -331,11 +331,6 @@ namespace UnityEngine
             pendingScene = null;
             Cleared?.Invoke();
         }
-
-        public static void Send(GameObject target, string message, object value)
-        {
-            target.SendMessage(message, value);
-        }
     }
 
     public static class Time
