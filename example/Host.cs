@@ -244,6 +244,20 @@ public class Host
         return go.AddComponent<CanvasGroup>();
     }
 
+    // five leaderboard rows under a panel's LeaderboardGroup
+    static CustomLeaderboardFiledsHolder1[] Rows(GameObject group)
+    {
+        return Enumerable.Range(1, 5).Select(i =>
+        {
+            GameObject row = UI("Row" + i, group);
+            var fields = row.AddComponent<CustomLeaderboardFiledsHolder1>();
+            fields.rank = Label("Rank", row);
+            fields.score = Label("RowScore", row);
+            fields.playerName = Label("PlayerName", row);
+            return fields;
+        }).ToArray();
+    }
+
     void Build(string scene)
     {
         Engine.BeginLoad();
@@ -609,15 +623,7 @@ public class Host
         panel.LowMultiLabel = Label("LowMultiplier", panel.LowerScoreGroup);
         panel.LeaderboardGroup = UI("LeaderboardGroup", landed);
         Group(panel.LeaderboardGroup);
-        leaderboards.lines = Enumerable.Range(1, 5).Select(i =>
-        {
-            GameObject row = UI("Row" + i, panel.LeaderboardGroup);
-            var fields = row.AddComponent<CustomLeaderboardFiledsHolder1>();
-            fields.rank = Label("Rank", row);
-            fields.score = Label("RowScore", row);
-            fields.playerName = Label("PlayerName", row);
-            return fields;
-        }).ToArray();
+        leaderboards.lines = Rows(panel.LeaderboardGroup);
         panel.SignInButton = Btn("SignIn", landed, GooglePlayConnection.Instance.Connect).gameObject;
         panel.ReadOutLabel = Label("ReadOut", landed);
         panel.NextMultiplierButtonBox = Btn("NextJump", landed, game.NextButtonFromSuccessPanel).gameObject;
@@ -644,6 +650,7 @@ public class Host
         overPanel.LowStar3 = UI("LowStar3", overPanel.LowerScoreGroup).transform;
         overPanel.LeaderboardGroup = UI("LeaderboardGroup", over);
         Group(overPanel.LeaderboardGroup);
+        leaderboards.arcadeLines = Rows(overPanel.LeaderboardGroup);
         overPanel.SignInButton = Btn("SignIn", over, GooglePlayConnection.Instance.Connect).gameObject;
         overPanel.ReadOutLabel = Label("ReadOut", over);
         overPanel.NextMultiplierButtonBox = Btn("Continue", over, game.NextButtonFromArcadeGameover).gameObject;

@@ -1383,7 +1383,7 @@ LevelStarScores[0,2,2] = 300;
 
 		if(GameOverPanelScript.winnerBool)
 		{
-			Level = Level + 1;
+			Level = Level == 8 ? 1 : Level + 1;
 			JumpNumber = 1;
 			SetUpGame(Level);
 			NextJump(JumpNumber);

@@ -5,7 +5,8 @@ public class PlayServiceCustomLBNew : MonoBehaviour {
 
 	public Game gameScript;
 	public string[] leaderboards;			// one id a level, indexed by Game.Level
-	public CustomLeaderboardFiledsHolder1[] lines;
+	public CustomLeaderboardFiledsHolder1[] lines;			// the landed panel's rows (Classic)
+	public CustomLeaderboardFiledsHolder1[] arcadeLines;	// the game-over panel's rows (Arcade)
 
 	public string leaderboardID;
 
@@ -26,13 +27,14 @@ public class PlayServiceCustomLBNew : MonoBehaviour {
 			scores = GooglePlayManager.Instance.LoadScores(leaderboardID);
 		}
 
-		for (int i = 0; i < lines.Length; i++) {
+		CustomLeaderboardFiledsHolder1[] rows = gameScript.gameMode == 1 ? arcadeLines : lines;
+		for (int i = 0; i < rows.Length; i++) {
 			if (i < scores.Count) {
-				lines[i].rank.text = scores[i].Rank.ToString();
-				lines[i].score.text = scores[i].Score.ToString();
-				lines[i].playerName.text = scores[i].PlayerName;
+				rows[i].rank.text = scores[i].Rank.ToString();
+				rows[i].score.text = scores[i].Score.ToString();
+				rows[i].playerName.text = scores[i].PlayerName;
 			} else {
-				lines[i].Disable();
+				rows[i].Disable();
 			}
 		}
 	}

@@ -187,9 +187,9 @@ public class MenuTests
     }
 
     [Fact]
-    public void SignInThenNextLandingFillsTheLeaderboard()
+    public void SignInThenNextLandingFillsTheLeaderboardOfTheShownPanel()
     {
-        var host = Play.Start("UnlockEvents=18");
+        var host = Play.Start("UnlockEvents=18", "Modes Unlocked=1", "L1J1=100");
         bool signedIn = GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED;
         host.Do("click Classic", "wait 1", "click JumpBox", "wait 2");
         string first = host.Jump(360) + host.Show();
@@ -201,8 +201,14 @@ public class MenuTests
         string second = host.Jump(360) + host.Show();
         Assert.Equal((1f, "buttons: NextJump"), (board.alpha, Buttons(host)));
         Assert.Matches("Multiplier: 1.5X\n(.|\n)*Rank: 1\nRowScore: [0-9]+\nPlayerName: Player\n", second);
-        Assert.True(int.Parse(Part("Row1", "RowScore").GetComponent<UnityEngine.UI.Text>().text) >= 555);
+        Assert.True(int.Parse(Part("LandedPanel", "LeaderboardGroup/Row1/RowScore").GetComponent<UnityEngine.UI.Text>().text) >= 555);
         Assert.Equal(2, second.Split('\n').Count(l => l.StartsWith("Rank:") || l.StartsWith("PlayerName:")));
+        host.Do("click NextJump", "wait 1", "click Home", "wait 1.5", "click Arcade", "wait 1", "click StartArcade", "wait 1");
+        for (int jump = 1; jump <= 10; jump++) host.Jump(0);
+        string over = host.Do("wait 1", "show");
+        Assert.Equal(1f, Part("GameOverPanel", "LeaderboardGroup").GetComponent<CanvasGroup>().alpha, 3);
+        Assert.Contains("PanelTitle: Level Complete\nHighScore: 4225\nRank: 1\nRowScore: 4225\nPlayerName: Player\n", over);
+        Assert.Equal(1, over.Split('\n').Count(l => l.StartsWith("Rank:")));
         Play.NoExceptions();
     }
 

@@ -12,10 +12,12 @@ public class PlayTests
         return host;
     }
 
-    static Host InArcade()
+    static Host InArcade(int level = 1)
     {
-        Host host = Play.Start("Modes Unlocked=1", "L1J1=100", "UnlockEvents=18");
-        host.Do("click Arcade", "wait 1", "click StartArcade", "wait 1");
+        Host host = Play.Start("Modes Unlocked=1", "L" + level + "J1=100", "UnlockEvents=18");
+        host.Do("click Arcade", "wait 1");
+        if (level == 8) host.Do("click BackPanel", "wait 0.5");
+        host.Do("click StartArcade", "wait 1");
         return host;
     }
 
@@ -194,19 +196,22 @@ public class PlayTests
         Play.NoExceptions();
     }
 
-    [Fact]
-    public void ArcadeTenJumpsCompleteLevelAndContinueStartsLevel2()
+    [Theory]
+    [InlineData(1, 2)]
+    [InlineData(8, 1)]
+    public void ArcadeTenJumpsCompleteLevelAndContinueStartsNextLevel(int level, int next)
     {
-        Host host = InArcade();
+        Host host = InArcade(level);
+        Assert.Equal(level, host.game.Level);
         Assert.Equal(("Level Score", "0"), (Label(host, "ScoreTitle"), Label(host, "HighScore")));
         host.Jump(0);
         Assert.Equal((2, "130", "1.5X"), (host.game.JumpNumber, Label(host, "HighScore"), Label(host, "Multiplier")));
         for (int jump = 2; jump <= 10; jump++) host.Jump(0);
         host.Run("wait 1");
         Assert.Equal(("Level Complete", "Next Level"), (Label(host, "PanelTitle"), Label(host, "ButtonLabel")));
-        Assert.Equal((4225, 10), (PlayerPrefs.GetInt("ALS1"), PlayerPrefs.GetInt("ALC1")));
+        Assert.Equal((4225, 10), (PlayerPrefs.GetInt("ALS" + level), PlayerPrefs.GetInt("ALC" + level)));
         host.Do("click Continue", "wait 1");
-        Assert.Equal((2, 1, 100f), (host.game.Level, host.game.JumpNumber, host.game.health));
+        Assert.Equal((next, 1, 100f), (host.game.Level, host.game.JumpNumber, host.game.health));
         Assert.False(host.game.gameoverpanelobject.activeSelf);
         Play.NoExceptions();
     }
