@@ -60,21 +60,6 @@ public class Host
         return float.Parse(word, CultureInfo.InvariantCulture);
     }
 
-    static IEnumerable<GameObject> Active()
-    {
-        return Engine.Roots.SelectMany(Tree);
-    }
-
-    static IEnumerable<GameObject> Tree(GameObject go)
-    {
-        if (!go.activeSelf) yield break;
-        yield return go;
-        foreach (Transform child in go.transform)
-        {
-            foreach (GameObject found in Tree(child.gameObject)) yield return found;
-        }
-    }
-
     static string Name(GameObject go)
     {
         return go.name.Replace("(Clone)", "");
@@ -82,7 +67,7 @@ public class Host
 
     public string Click(string name, int n)
     {
-        Button button = Active().Where(go => Name(go) == name).Select(go => go.GetComponent<Button>()).Where(b => b != null).Skip(n - 1).FirstOrDefault();
+        Button button = Engine.ActiveObjects().Where(go => Name(go) == name).Select(go => go.GetComponent<Button>()).Where(b => b != null).Skip(n - 1).FirstOrDefault();
         if (button == null) return "no button " + name;
         if (!button.IsInteractable()) return name + " can't be pressed now";
         button.onClick.Invoke();
@@ -139,14 +124,14 @@ public class Host
     public string Show()
     {
         var text = new StringBuilder();
-        foreach (GameObject go in Active().Where(g => g.activeInHierarchy))
+        foreach (GameObject go in Engine.ActiveObjects())
         {
             Text label = go.GetComponent<Text>();
             TextMeshProUGUI tmp = go.GetComponent<TextMeshProUGUI>();
             string value = label != null && label.enabled ? label.text : tmp != null && tmp.enabled ? tmp.text : null;
             if (!string.IsNullOrEmpty(value)) text.AppendLine(Name(go) + ": " + value);
         }
-        IEnumerable<string> buttons = Active().Select(go => go.GetComponent<Button>()).Where(b => b != null && b.IsInteractable()).Select(b => Name(b.gameObject));
+        IEnumerable<string> buttons = Engine.ActiveObjects().Select(go => go.GetComponent<Button>()).Where(b => b != null && b.IsInteractable()).Select(b => Name(b.gameObject));
         text.AppendLine("buttons: " + string.Join(", ", buttons));
         text.Append("exceptions: " + Engine.Exceptions);
         return text.ToString();

@@ -24,11 +24,6 @@ namespace UnityEngine
         static readonly List<Tuple<Object, double>> destroys = new List<Tuple<Object, double>>();
         static readonly Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
 
-        public static IEnumerable<GameObject> Roots
-        {
-            get { return roots.ToArray(); }
-        }
-
         public static void BeginLoad()
         {
             loading = true;
@@ -59,7 +54,7 @@ namespace UnityEngine
             roots.Remove(go);
         }
 
-        internal static List<GameObject> ActiveObjects()
+        public static List<GameObject> ActiveObjects()
         {
             var found = new List<GameObject>();
             foreach (GameObject root in roots.ToArray()) Walk(root, found);
