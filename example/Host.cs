@@ -644,7 +644,6 @@ public class Host
 
         GameObject unlocked = UI("UnlockPanel", canvas, false);
         unlocked.transform.localPosition = highSpot.transform.localPosition;
-        unlocked.AddComponent<AudioSource>();
         unlocked.AddComponent<UnlockedPlaySound>().sound = Clip("unlocked");
         unlock.gamescript = game;
         unlock.landedscript = panel;

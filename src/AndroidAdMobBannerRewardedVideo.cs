@@ -28,9 +28,13 @@ public class AndroidAdMobBannerRewardedVideo : MonoBehaviour {
 			Singleton<AndroidAdMobController>.Instance.Init(RewardedVideoUnityId);
 		}
 		//Rewarded event only gets called after video is completed
+		Singleton<AndroidAdMobController>.Instance.OnRewarded -= HandleOnRewarded;
 		Singleton<AndroidAdMobController>.Instance.OnRewarded += HandleOnRewarded;
+		Singleton<AndroidAdMobController>.Instance.OnRewardedVideoAdFailedToLoad -= HandleRVFailedtoLoad;
 		Singleton<AndroidAdMobController>.Instance.OnRewardedVideoAdFailedToLoad += HandleRVFailedtoLoad;
+		Singleton<AndroidAdMobController>.Instance.OnRewardedVideoLoaded -= HandleVidLoaded;
 		Singleton<AndroidAdMobController>.Instance.OnRewardedVideoLoaded += HandleVidLoaded; //Start rewardedVideo here
+		Singleton<AndroidAdMobController>.Instance.OnRewardedVideoAdClosed -= HandleOnRewardedVidClosed;
 		Singleton<AndroidAdMobController>.Instance.OnRewardedVideoAdClosed += HandleOnRewardedVidClosed; //Load rewarded video here
 
 		Singleton<AndroidAdMobController>.Instance.LoadRewardedVideo();

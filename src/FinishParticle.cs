@@ -42,6 +42,7 @@ public class FinishParticle : MonoBehaviour {
 		// gives 20. Min and max are equal, so the rate is constant.
 		particleRate.constantMax = ParticleBox.x * MasterParticle.emission.rate.constantMax / MasterParticle.shape.box.x;
 		particleRate.constantMin = ParticleBox.x * MasterParticle.emission.rate.constantMax / MasterParticle.shape.box.x;
+		particleEMOD.rate = particleRate;
 		particleSMOD.box = ParticleBox;
 	}
 }

@@ -592,7 +592,7 @@ LevelStarScores[0,2,2] = 300;
 				
 				}
 
-				if (JumpScript.backFoot.GetComponent<Rigidbody>().velocity.magnitude < 0.08 && JumpScript.isCrashing)     // crashed
+				if (JumpScript.backFoot.GetComponent<Rigidbody>().velocity.magnitude < 0.08 && JumpScript.isCrashing && !gameOver)     // crashed
 				{
 					EnableButtons2();
 					Measure = false;

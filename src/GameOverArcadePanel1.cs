@@ -178,7 +178,7 @@ public class GameOverArcadePanel1 : MonoBehaviour
         delay1 = delay;
 
         //DoTWeener punches
-        pic.transform.DOPunchScale(Vector3.one, 0.5f, 2, 1).SetDelay(delay).OnStart(StarSound);
+        pic.transform.DOPunchScale(Vector3.one, 0.5f, 2, 1).SetDelay(delay).OnStart(() => { delay1 = delay; StarSound(); });
         pic.transform.DOPunchRotation(new Vector3(0, 0, 180), 0.5f, 2, 1).SetDelay(delay);
     }
 

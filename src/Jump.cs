@@ -395,8 +395,8 @@ public class Jump : MonoBehaviour
 			    if (rotBackUpperArm <= -180) {
 				    rotBackUpperArm += 360;
 			    }
-			    newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm + rotFrontUpperArm) / 2f;
-			    newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm + rotBackUpperArm) / 2f;
+			    newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm - rotFrontUpperArm) / 2f;
+			    newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm - rotBackUpperArm) / 2f;
 
 			    newrotHead = 10f;
 
@@ -442,8 +442,8 @@ public class Jump : MonoBehaviour
 			    {
 				    rotBackUpperArm += 360;
 			    }
-			    newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm + rotFrontUpperArm) / 2f;
-			    newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm + rotBackUpperArm) / 2f;
+			    newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm - rotFrontUpperArm) / 2f;
+			    newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm - rotBackUpperArm) / 2f;
 
 			    newrotHead = -20f;
 
@@ -587,8 +587,8 @@ public class Jump : MonoBehaviour
 			    {
 				    rotBackUpperArm += 360;
 			    }
-			    newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm + rotFrontUpperArm) / 2f;
-			    newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm + rotBackUpperArm) / 2f;
+			    newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm - rotFrontUpperArm) / 2f;
+			    newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm - rotBackUpperArm) / 2f;
 
 			    newrotHead = 0f;
 
@@ -601,7 +601,7 @@ public class Jump : MonoBehaviour
 			    timer = 0f;
 		    }
         }
-	    if (timer <= 1) {
+	    if (timer <= 1 && !isLanding) {
 		    Crouch ();
 	    }
 	    if (isLanding) {
@@ -649,8 +649,8 @@ public class Jump : MonoBehaviour
                 {
                     rotBackUpperArm += 360;
                 }
-                newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm + rotFrontUpperArm) / 2f;
-                newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm + rotBackUpperArm) / 2f;
+                newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm - rotFrontUpperArm) / 2f;
+                newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm - rotBackUpperArm) / 2f;
 
                 newrotHead = 0f;
 
@@ -1018,8 +1018,8 @@ public class Jump : MonoBehaviour
         {
             rotBackUpperArm += 360;
         }
-        newrotFrontUpperArm12 = rotFrontUpperArm + Mathf.Abs(newrotFrontUpperArm - rotFrontUpperArm) / 2f;
-        newrotBackUpperArm12 = rotBackUpperArm + Mathf.Abs(newrotBackUpperArm - rotBackUpperArm) / 2f;
+        newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm - rotFrontUpperArm) / 2f;
+        newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm - rotBackUpperArm) / 2f;
 
         newrotHead = 0f;
 
@@ -1076,8 +1076,8 @@ public class Jump : MonoBehaviour
         {
             rotBackUpperArm += 360;
         }
-        newrotFrontUpperArm12 = rotFrontUpperArm + Mathf.Abs(newrotFrontUpperArm - rotFrontUpperArm) / 2f;
-        newrotBackUpperArm12 = rotBackUpperArm + Mathf.Abs(newrotBackUpperArm - rotBackUpperArm) / 2f;
+        newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm - rotFrontUpperArm) / 2f;
+        newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm - rotBackUpperArm) / 2f;
 
         newrotHead = 30f;
 
@@ -1119,8 +1119,8 @@ public class Jump : MonoBehaviour
         {
             rotBackUpperArm += 360;
         }
-        newrotFrontUpperArm12 = rotFrontUpperArm + Mathf.Abs(newrotFrontUpperArm - rotFrontUpperArm) / 2f;
-        newrotBackUpperArm12 = rotBackUpperArm + Mathf.Abs(newrotBackUpperArm - rotBackUpperArm) / 2f;
+        newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm - rotFrontUpperArm) / 2f;
+        newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm - rotBackUpperArm) / 2f;
 
         newrotHead = 10f;
 
@@ -1162,8 +1162,8 @@ public class Jump : MonoBehaviour
         {
             rotBackUpperArm += 360;
         }
-        newrotFrontUpperArm12 = rotFrontUpperArm + Mathf.Abs(newrotFrontUpperArm - rotFrontUpperArm) / 2f;
-        newrotBackUpperArm12 = rotBackUpperArm + Mathf.Abs(newrotBackUpperArm - rotBackUpperArm) / 2f;
+        newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm - rotFrontUpperArm) / 2f;
+        newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm - rotBackUpperArm) / 2f;
 
         newrotHead = -45f;
 
@@ -1205,8 +1205,8 @@ public class Jump : MonoBehaviour
         {
             rotBackUpperArm += 360;
         }
-        newrotFrontUpperArm12 = rotFrontUpperArm + Mathf.Abs(newrotFrontUpperArm - rotFrontUpperArm) / 2f;
-        newrotBackUpperArm12 = rotBackUpperArm + Mathf.Abs(newrotBackUpperArm - rotBackUpperArm) / 2f;
+        newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm - rotFrontUpperArm) / 2f;
+        newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm - rotBackUpperArm) / 2f;
 
         newrotHead = -45f;
 
@@ -1248,8 +1248,8 @@ public class Jump : MonoBehaviour
         {
             rotBackUpperArm += 360;
         }
-        newrotFrontUpperArm12 = rotFrontUpperArm + Mathf.Abs(newrotFrontUpperArm - rotFrontUpperArm) / 2f;
-        newrotBackUpperArm12 = rotBackUpperArm + Mathf.Abs(newrotBackUpperArm - rotBackUpperArm) / 2f;
+        newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm - rotFrontUpperArm) / 2f;
+        newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm - rotBackUpperArm) / 2f;
 
         newrotHead = 0f;
 
@@ -1290,8 +1290,8 @@ public class Jump : MonoBehaviour
         {
             rotBackUpperArm += 360;
         }
-        newrotFrontUpperArm12 = rotFrontUpperArm + Mathf.Abs(newrotFrontUpperArm - rotFrontUpperArm) / 2f;
-        newrotBackUpperArm12 = rotBackUpperArm + Mathf.Abs(newrotBackUpperArm - rotBackUpperArm) / 2f;
+        newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm - rotFrontUpperArm) / 2f;
+        newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm - rotBackUpperArm) / 2f;
 
         newrotHead = -55f;
 
@@ -1332,8 +1332,8 @@ public class Jump : MonoBehaviour
         {
             rotBackUpperArm += 360;
         }
-        newrotFrontUpperArm12 = rotFrontUpperArm + Mathf.Abs(newrotFrontUpperArm - rotFrontUpperArm) / 2f;
-        newrotBackUpperArm12 = rotBackUpperArm + Mathf.Abs(newrotBackUpperArm - rotBackUpperArm) / 2f;
+        newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm - rotFrontUpperArm) / 2f;
+        newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm - rotBackUpperArm) / 2f;
 
         newrotHead = 30f;
 
@@ -1374,8 +1374,8 @@ public class Jump : MonoBehaviour
         {
             rotBackUpperArm += 360;
         }
-        newrotFrontUpperArm12 = rotFrontUpperArm + Mathf.Abs(newrotFrontUpperArm - rotFrontUpperArm) / 2f;
-        newrotBackUpperArm12 = rotBackUpperArm + Mathf.Abs(newrotBackUpperArm - rotBackUpperArm) / 2f;
+        newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm - rotFrontUpperArm) / 2f;
+        newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm - rotBackUpperArm) / 2f;
 
         newrotHead = 10f;
 
@@ -1416,8 +1416,8 @@ public class Jump : MonoBehaviour
         {
             rotBackUpperArm += 360;
         }
-        newrotFrontUpperArm12 = rotFrontUpperArm + Mathf.Abs(newrotFrontUpperArm - rotFrontUpperArm) / 2f;
-        newrotBackUpperArm12 = rotBackUpperArm + Mathf.Abs(newrotBackUpperArm - rotBackUpperArm) / 2f;
+        newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm - rotFrontUpperArm) / 2f;
+        newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm - rotBackUpperArm) / 2f;
 
         newrotHead = 30f;
 
@@ -1458,8 +1458,8 @@ public class Jump : MonoBehaviour
         {
             rotBackUpperArm += 360;
         }
-        newrotFrontUpperArm12 = rotFrontUpperArm + Mathf.Abs(newrotFrontUpperArm - rotFrontUpperArm) / 2f;
-        newrotBackUpperArm12 = rotBackUpperArm + Mathf.Abs(newrotBackUpperArm - rotBackUpperArm) / 2f;
+        newrotFrontUpperArm12 = rotFrontUpperArm + (newrotFrontUpperArm - rotFrontUpperArm) / 2f;
+        newrotBackUpperArm12 = rotBackUpperArm + (newrotBackUpperArm - rotBackUpperArm) / 2f;
 
         newrotHead = -10f;
 

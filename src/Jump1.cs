@@ -28,7 +28,7 @@ public class Jump1 : MonoBehaviour
     {
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if (Input.GetKeyDown(KeyCode.Space)) { 
             step = step + 1;

@@ -187,7 +187,7 @@ public class LandedPanel : MonoBehaviour
     public void Pop(GameObject pic, float delay)
     {
         delay1 = delay;
-        pic.transform.DOPunchScale(Vector3.one, 0.5f, 2, 1).SetDelay(delay).OnStart(StarSound);
+        pic.transform.DOPunchScale(Vector3.one, 0.5f, 2, 1).SetDelay(delay).OnStart(() => { delay1 = delay; StarSound(); });
         pic.transform.DOPunchRotation(new Vector3(0, 0, 180), 0.5f, 2).SetDelay(delay);
     }
     public void StarSound()

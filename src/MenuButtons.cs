@@ -88,6 +88,7 @@ public class MenuButtons : MonoBehaviour
 
     public void NextLevelPanel()
     {
+        GameObject outgoing = levelPanels[onLevelPanel - 1];
 
         if (onLevelPanel < NumberOfLevels)
         {
@@ -95,7 +96,7 @@ public class MenuButtons : MonoBehaviour
             levelPanels[onLevelPanel].transform.position = inPoint.transform.position + Vector3.right * 1600f;
             onlevelTemp = onLevelPanel - 1;
             levelPanels[onLevelPanel].transform.DOMove(inPoint.transform.position, 0.25f).SetEase(Ease.OutCubic);
-            levelPanels[onLevelPanel - 1].transform.DOMove(inPoint.transform.position + Vector3.left * 1600f, 0.25f).OnComplete(disableLevelPanel);
+            levelPanels[onLevelPanel - 1].transform.DOMove(inPoint.transform.position + Vector3.left * 1600f, 0.25f).OnComplete(() => outgoing.SetActive(false));
 
             onLevelPanel += 1;
             Debug.Log(onLevelPanel);
@@ -106,7 +107,7 @@ public class MenuButtons : MonoBehaviour
             levelPanels[0].transform.position = inPoint.transform.position + Vector3.right * 1600f;
             onlevelTemp = onLevelPanel - 1;
             levelPanels[0].transform.DOMove(inPoint.transform.position, 0.25f).SetEase(Ease.OutCubic);
-            levelPanels[onLevelPanel - 1].transform.DOMove(inPoint.transform.position + Vector3.left * 1600f, 0.25f).OnComplete(disableLevelPanel);
+            levelPanels[onLevelPanel - 1].transform.DOMove(inPoint.transform.position + Vector3.left * 1600f, 0.25f).OnComplete(() => outgoing.SetActive(false));
 
             onLevelPanel = 1;
             Debug.Log(onLevelPanel);
@@ -117,6 +118,7 @@ public class MenuButtons : MonoBehaviour
 
     public void BackLevelPanel()
     {
+        GameObject outgoing = levelPanels[onLevelPanel - 1];
 
         if (onLevelPanel > 1)
         {
@@ -124,7 +126,7 @@ public class MenuButtons : MonoBehaviour
             levelPanels[onLevelPanel - 2].transform.position = inPoint.transform.position + Vector3.left * 1600f;
             onlevelTemp = onLevelPanel - 1;
             levelPanels[onLevelPanel - 2].transform.DOMove(inPoint.transform.position, 0.25f).SetEase(Ease.OutCubic);
-            levelPanels[onLevelPanel - 1].transform.DOMove(inPoint.transform.position + Vector3.right * 1600f, 0.25f).OnComplete(disableLevelPanel);
+            levelPanels[onLevelPanel - 1].transform.DOMove(inPoint.transform.position + Vector3.right * 1600f, 0.25f).OnComplete(() => outgoing.SetActive(false));
 
             onLevelPanel -= 1;
 
@@ -136,7 +138,7 @@ public class MenuButtons : MonoBehaviour
             levelPanels[NumberOfLevels - 1].transform.position = inPoint.transform.position + Vector3.left * 1600f;
             onlevelTemp = onLevelPanel - 1;
             levelPanels[NumberOfLevels - 1].transform.DOMove(inPoint.transform.position, 0.25f).SetEase(Ease.OutCubic);
-            levelPanels[onLevelPanel - 1].transform.DOMove(inPoint.transform.position + Vector3.right * 1600f, 0.25f).OnComplete(disableLevelPanel);
+            levelPanels[onLevelPanel - 1].transform.DOMove(inPoint.transform.position + Vector3.right * 1600f, 0.25f).OnComplete(() => outgoing.SetActive(false));
 
             onLevelPanel = NumberOfLevels;
             Debug.Log(onLevelPanel);

@@ -7,7 +7,7 @@ public class UnlockedPlaySound : MonoBehaviour {
 	AudioSource source { get { return GetComponent<AudioSource>(); } }
 
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		sourcepull = GameObject.FindGameObjectWithTag ("_manager").GetComponent<AudioSource>();
 		// Adds its own AudioSource and routes it to the mixer group of the object tagged _manager.
 		gameObject.AddComponent<AudioSource>();

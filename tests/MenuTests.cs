@@ -121,6 +121,7 @@ public class MenuTests
         Assert.Equal((5, 2, true), (PlayerPrefs.GetInt("UnlockEvents"), host.unlock.movesunlocked, host.game.move2.gameObject.activeSelf));
         Assert.Contains("ReadOut: Next Jump Unlocked\nNextMultiplier: 1.5x\n", host.Do("click OK", "wait 2", "show"));
         Assert.DoesNotContain("UnlockText", host.Show());
+        Play.NoExceptions();
         host = Play.Start("L1J1=30", "L2J5=200", "UnlockEvents=9");
         host.Do("click Classic", "wait 1", "click Settings", "wait 1", "click FillScores");
         Assert.Equal((100, 200, 100), (PlayerPrefs.GetInt("L1J1"), PlayerPrefs.GetInt("L2J5"), PlayerPrefs.GetInt("L8J10")));
@@ -145,6 +146,7 @@ public class MenuTests
         Thread.Sleep(1100);
         Assert.NotEqual(before, host.Do("wait 0.1", "show"));
         host = Play.Start("L1J1=150", TimerStartedAgo(30.5));
+        host.Do("click Classic", "wait 1", "click Settings", "click Restart", "wait 1");
         Assert.Contains("buttons: JumpBox, JumpBox, LevelUnlockVideo, NextPanel", host.Do("click Classic", "wait 1", "show"));
         Assert.DoesNotContain("Timer:", host.Show());
         string after = host.Do("click LevelUnlockVideo", "wait 1", "show");

@@ -229,6 +229,11 @@ public class PlayTests
         host.Do("click Continue", "wait 1");
         Assert.Equal((1, 1, 100f), (host.game.Level, host.game.JumpNumber, host.game.health));
         Assert.False(host.game.gameoverpanelobject.activeSelf);
+        for (int i = 0; i < 9; i++) host.Do("key space", "hit Head 30");
+        for (int i = 0; i < 3; i++) host.Jump();
+        Assert.Equal("2.5X", Label(host, "Multiplier"));
+        host.Do("key space", "hit Head 30", "key space", "hit Head 30", "wait 1");
+        Assert.Equal(("Game Over", "1.5X"), (Label(host, "PanelTitle"), Label(host, "Multiplier")));
         Play.NoExceptions();
     }
 
