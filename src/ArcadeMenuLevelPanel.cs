@@ -180,7 +180,7 @@ public class ArcadeMenuLevelPanel : MonoBehaviour {
 		// gamescript and gameScript are separate fields and both must be assigned.
 		gameScript.inGamePanelCG.interactable = true;
 
-		gamescript.gameMode = 1;
+		gamescript.gameMode = Game.TypeOfGame.Arcade;
 		gameScript.HealthGroup.SetActive (true);
 		gameScript.classicmodeuibuttons.SetActive (false);
 		gameScript.levelArcadeScore = 0;

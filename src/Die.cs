@@ -63,7 +63,7 @@ public class Die : MonoBehaviour {
 				gameScript = GameObject.FindGameObjectWithTag ("_manager").GetComponent<Game> ();
 			}
 
-			if (gameScript.gameMode == 1 ){
+			if (gameScript.gameMode == Game.TypeOfGame.Arcade ){
 				gameScript.MoveHealth (col.relativeVelocity.magnitude, gameObject.name);}
 			
 			gameScript.EnableButtons ();
@@ -90,7 +90,7 @@ public class Die : MonoBehaviour {
 		}
 
 		//THIS IS USED TO DO DAMAGE TO PLAYER WHEN PLAYER IS ON FALLING STATE
-		else if(col.relativeVelocity.magnitude>5 && jumpScript.isCrashing && gameScript.gameMode == 1){
+		else if(col.relativeVelocity.magnitude>5 && jumpScript.isCrashing && gameScript.gameMode == Game.TypeOfGame.Arcade){
 			gameScript.MoveHealth (col.relativeVelocity.magnitude, gameObject.name);
 		}
 					

@@ -564,7 +564,7 @@ LevelStarScores[0,2,2] = 300;
 						if (GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED)
 						{
 							GooglePlayManager.Instance.SubmitScoreById(LEADERBOARD_ID, Mathf.RoundToInt(jumpScore * scoreMultiplier), "");
-						if (gameMode == 1)
+						if (gameMode == TypeOfGame.Arcade)
 						{
 							GooglePlayManager.Instance.SubmitScoreById(playServiceScript.leaderboards[Level], Mathf.RoundToInt(levelArcadeScore + (jumpScore * scoreMultiplier)), "");
 							Debug.Log("Submitting Score" +  playServiceScript.leaderboards[Level] + Mathf.RoundToInt(levelArcadeScore + (jumpScore * scoreMultiplier)).ToString());
@@ -649,7 +649,7 @@ LevelStarScores[0,2,2] = 300;
 
 	public void startCompleteCoroutine()
 	{
-		if (gameMode == 0)
+		if (gameMode == TypeOfGame.Classic)
 		{
 			StartCoroutine(jumpCompleteSequence());
 		}
@@ -935,7 +935,7 @@ LevelStarScores[0,2,2] = 300;
 	{
 		key = "L" + Level + "J" + JumpNumber.ToString();
 		Debug.Log(key);
-		if (gameMode == 0)
+		if (gameMode == TypeOfGame.Classic)
 		{
 			scoretitlelabel.text = "Jump High";
 			highScoreLabel.text = PlayerPrefs.GetInt(key, 0).ToString();
@@ -956,7 +956,7 @@ LevelStarScores[0,2,2] = 300;
 
 		key2 = "L" + Level + "J" + JumpNumber.ToString();
 
-		if (gameMode == 1)    // Arcade Mode
+		if (gameMode == TypeOfGame.Arcade)    // Arcade Mode
 		{
 			key3arcade = "ALS" + Level;
 			if(levelArcadeScore > PlayerPrefs.GetInt(key3arcade))
@@ -1204,11 +1204,11 @@ LevelStarScores[0,2,2] = 300;
 	public void SettingsButtonOnLevelSelect()
 	{
 		DOTween.CompleteAll();
-		if (gameMode == 0)
+		if (gameMode == TypeOfGame.Classic)
 		{
 			LevelSelectPanel.transform.DOLocalMoveY(-600f, 0.25f).SetEase(Ease.OutCubic);
 		} 
-		if (gameMode == 1)
+		if (gameMode == TypeOfGame.Arcade)
 		{
 			ArcadeLevelSelectPanel.transform.DOLocalMoveY(-600f, 0.25f).SetEase(Ease.OutCubic);
 		}
@@ -1221,10 +1221,10 @@ LevelStarScores[0,2,2] = 300;
 	public void DoneButtonFromSettings()
 	{
 		SettingsPanell.transform.DOLocalMoveY(600f, 0.25f).SetEase(Ease.OutCubic).OnComplete(SetSettingsPanelFalse);
-		if (gameMode == 0)
+		if (gameMode == TypeOfGame.Classic)
 		{	LevelSelectPanel.transform.DOMove(LandedPanelScript.InSpot.transform.position, 0.5f).SetEase(Ease.OutCubic);
 		}
-		if (gameMode == 1)
+		if (gameMode == TypeOfGame.Arcade)
 		{
 			ArcadeLevelSelectPanel.transform.DOMove(LandedPanelScript.InSpot.transform.position, 0.5f).SetEase(Ease.OutCubic);
 		}
@@ -1515,7 +1515,7 @@ LevelStarScores[0,2,2] = 300;
 		Debug.Log(playerHead.activeSelf);
 		Measure = true;
 		
-		if (jumpnum == 1 && Level == 1 && gameMode == 0)
+		if (jumpnum == 1 && Level == 1 && gameMode == TypeOfGame.Classic)
 		{
 			monolith.SetActive(true);
 		}

@@ -38,7 +38,7 @@ public class JumpPrefab : MonoBehaviour
     {
         DOTween.CompleteAll();
         gameScript.DisableMenuPlayers();
-        gameScript.gameMode = 0;
+        gameScript.gameMode = Game.TypeOfGame.Classic;
         gameScript.HealthGroup.SetActive(false);
         gameScript.classicmodeuibuttons.SetActive(true);
         gameScript.inGamePanelCG.interactable = true;

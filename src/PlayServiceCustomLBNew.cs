@@ -13,7 +13,7 @@ public class PlayServiceCustomLBNew : MonoBehaviour {
 
 	// Arcade: the level's leaderboard, Classic: the game's
 	public void SetLeaderboardID () {
-		if (gameScript.gameMode == 1) {
+		if (gameScript.gameMode == Game.TypeOfGame.Arcade) {
 			leaderboardID = leaderboards[gameScript.Level];
 		} else {
 			leaderboardID = gameScript.LEADERBOARD_ID;
@@ -27,7 +27,7 @@ public class PlayServiceCustomLBNew : MonoBehaviour {
 			scores = GooglePlayManager.Instance.LoadScores(leaderboardID);
 		}
 
-		CustomLeaderboardFiledsHolder1[] rows = gameScript.gameMode == 1 ? arcadeLines : lines;
+		CustomLeaderboardFiledsHolder1[] rows = gameScript.gameMode == Game.TypeOfGame.Arcade ? arcadeLines : lines;
 		for (int i = 0; i < rows.Length; i++) {
 			if (i < scores.Count) {
 				rows[i].rank.text = scores[i].Rank.ToString();
