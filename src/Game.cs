@@ -1035,9 +1035,7 @@ LevelStarScores[0,2,2] = 300;
 	public void SetUpSkyColour()
 	{
 		Color newColour1;
-		newColour1 = new Color();
 		Color newColour2;
-		newColour2 = new Color();
 		ColorUtility.TryParseHtmlString("#7F7F7FFF", out newColour1);
 		ColorUtility.TryParseHtmlString("#CA4141FF", out newColour2);
 
@@ -1080,12 +1078,9 @@ LevelStarScores[0,2,2] = 300;
 		Spawns = new GameObject[jumpcount];
 		Finishes = new GameObject[jumpcount];
 
-		FinishTrigger[] FinishTriggers = new FinishTrigger[jumpcount];
-		SpawnTag[] SpawnTags = new SpawnTag[jumpcount];
+		FinishTrigger[] FinishTriggers = FinishParent.GetComponentsInChildren<FinishTrigger>(true);
 
-		FinishTriggers = FinishParent.GetComponentsInChildren<FinishTrigger>(true);
-
-		SpawnTags = SpawnParent.GetComponentsInChildren<SpawnTag>();
+		SpawnTag[] SpawnTags = SpawnParent.GetComponentsInChildren<SpawnTag>();
 
 		for (int var = 0; var < jumpcount; var++)
 		{
@@ -1492,7 +1487,7 @@ LevelStarScores[0,2,2] = 300;
 		Destroy(Player);
 
 
-		Player = (GameObject) Instantiate(prefab, Spawns[jumpnum-1].transform.position, Spawns[jumpnum-1].transform.rotation);					// create new player
+		Player = Instantiate(prefab, Spawns[jumpnum-1].transform.position, Spawns[jumpnum-1].transform.rotation);					// create new player
 
 		JumpScript = Player.GetComponent<Jump>();
 		//set player direction
@@ -1604,7 +1599,7 @@ LevelStarScores[0,2,2] = 300;
 		CameraScript.isCrashing = false;
 		ResetObjects();
 		CameraScript.interest = GameObject.FindGameObjectWithTag("CameraInterest");
-		Player = (GameObject)Instantiate(prefab, Spawns[jumpnum - 1].transform.position, Spawns[jumpnum - 1].transform.rotation);
+		Player = Instantiate(prefab, Spawns[jumpnum - 1].transform.position, Spawns[jumpnum - 1].transform.rotation);
 		JumpScript = Player.GetComponent<Jump>();
 		if (Spawns[jumpnum - 1].transform.rotation.eulerAngles.y < 90)
 		{
@@ -1799,7 +1794,6 @@ LevelStarScores[0,2,2] = 300;
 			isHealthPulsing = true;
 
 			Color newColour1;
-			newColour1 = new Color();
 			ColorUtility.TryParseHtmlString("#FFA3A379", out newColour1);
 			healthBar.GetComponent<Image>().DOColor(newColour1, 1.5f).SetEase(Ease.InOutCubic).SetLoops(20, LoopType.Yoyo).SetId(11);
 			healthHeart.GetComponent<Image>().DOColor(newColour1, 1.5f).SetEase(Ease.InOutCubic).SetLoops(20, LoopType.Yoyo).SetId(12);

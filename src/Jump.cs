@@ -187,7 +187,7 @@ public class Jump : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        gameScript = (Game)GameObject.FindGameObjectWithTag("_manager").GetComponent("Game");
+        gameScript = GameObject.FindGameObjectWithTag("_manager").GetComponent<Game>();
         timerMultiplier = 1f;
 
         gameScript.EnableButtons();
@@ -364,9 +364,7 @@ public class Jump : MonoBehaviour
 
 			    if (isLanding)
 			    {
-				    
 				    isLanding = false;
-				    JointDrive angularXDrive = frontFoot.angularXDrive;
 			    }
 
 			    isReadyToLand = false;
@@ -672,8 +670,7 @@ public class Jump : MonoBehaviour
     {
         Physics.Raycast(RayPointFoot.transform.position, Vector3.down * 100, out raycstht, 100, mask);
         Debug.DrawRay(raycstht.point, raycstht.normal * 10, Color.white, 5f);
-        float angle;
-        angle = Vector3.Angle(Vector3.up, raycstht.normal);
+        float angle = Vector3.Angle(Vector3.up, raycstht.normal);
         if (raycstht.normal.x < 0)
         {
             angle = -angle;

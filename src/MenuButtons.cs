@@ -28,12 +28,11 @@ public class MenuButtons : MonoBehaviour
         Debug.Log(NumberOfLevels);
 
         levelPanels = new GameObject[NumberOfLevels];
-        MenuLevelPanel[] gameobjectpull = new MenuLevelPanel[NumberOfLevels];
-        gameobjectpull = levelpanelparent.GetComponentsInChildren<MenuLevelPanel>(true);
+        MenuLevelPanel[] panels = levelpanelparent.GetComponentsInChildren<MenuLevelPanel>(true);
 
         for (int i = 0; i <= NumberOfLevels - 1; i++)
         {
-            levelPanels[i] = gameobjectpull[i].gameObject;
+            levelPanels[i] = panels[i].gameObject;
         }
     }
 
@@ -51,12 +50,11 @@ public class MenuButtons : MonoBehaviour
         NumberOfLevels = 8;
 
         levelPanels = new GameObject[NumberOfLevels];
-        ArcadeMenuLevelPanel[] gameobjectpull = new ArcadeMenuLevelPanel[NumberOfLevels];
-        gameobjectpull = arcadeLevelPanelParent.GetComponentsInChildren<ArcadeMenuLevelPanel>(true);
+        ArcadeMenuLevelPanel[] panels = arcadeLevelPanelParent.GetComponentsInChildren<ArcadeMenuLevelPanel>(true);
 
         for (int i = 0; i <= NumberOfLevels - 1; i++)
         {
-            levelPanels[i] = gameobjectpull[i].gameObject;
+            levelPanels[i] = panels[i].gameObject;
         }
     }
 
@@ -65,12 +63,11 @@ public class MenuButtons : MonoBehaviour
         NumberOfLevels = 8;
 
         levelPanels = new GameObject[NumberOfLevels];
-        MenuLevelPanel[] gameobjectpull = new MenuLevelPanel[NumberOfLevels];
-        gameobjectpull = levelpanelparent.GetComponentsInChildren<MenuLevelPanel>(true);
+        MenuLevelPanel[] panels = levelpanelparent.GetComponentsInChildren<MenuLevelPanel>(true);
 
         for (int i = 0; i <= NumberOfLevels - 1; i++)
         {
-            levelPanels[i] = gameobjectpull[i].gameObject;
+            levelPanels[i] = panels[i].gameObject;
         }
     }
 
