@@ -1082,10 +1082,10 @@ LevelStarScores[0,2,2] = 300;
 
 		SpawnTag[] SpawnTags = SpawnParent.GetComponentsInChildren<SpawnTag>();
 
-		for (int var = 0; var < jumpcount; var++)
+		for (int i = 0; i < jumpcount; i++)
 		{
-			Finishes[var] = FinishTriggers[var].gameObject;
-			Spawns[var] = SpawnTags[var].gameObject;
+			Finishes[i] = FinishTriggers[i].gameObject;
+			Spawns[i] = SpawnTags[i].gameObject;
 		}
 	}
 
@@ -1233,17 +1233,17 @@ LevelStarScores[0,2,2] = 300;
 	{
 		menuplayers = GameObject.FindGameObjectsWithTag("MenuPlayer");
 		menuplayerscount = menuplayers.Length;
-		for (int var = 0; var < menuplayerscount; var++)
+		for (int i = 0; i < menuplayerscount; i++)
 		{
-			menuplayers[var].SetActive(false);
+			menuplayers[i].SetActive(false);
 		}
 	}
 
 	public void EnableMenuPlayers()
 	{
-		for (int var = 0; var < menuplayerscount; var++)
+		for (int i = 0; i < menuplayerscount; i++)
 		{
-			menuplayers[var].SetActive(true);
+			menuplayers[i].SetActive(true);
 		}
 	}
 
@@ -1543,13 +1543,13 @@ LevelStarScores[0,2,2] = 300;
 	{
 		var sparkle = GameObject.FindGameObjectWithTag("Sparkle").GetComponent<ParticleSystem>();
 		Debug.Log(sparkle.gameObject.name);
-		var eee = sparkle.emission;
-		eee.enabled = true;
+		var emission = sparkle.emission;
+		emission.enabled = true;
 	
 		sparkle.Play();
-		eee.enabled = true;
+		emission.enabled = true;
 		Debug.Log("Sparkling");
-		eee.enabled = true;
+		emission.enabled = true;
 
 		yield return new WaitForSeconds(time);
 		if (sparkle.isPlaying == true)
@@ -1557,7 +1557,7 @@ LevelStarScores[0,2,2] = 300;
 			sparkle.Stop();
 			Debug.Log("Done Sparkling");
 		}
-		eee.enabled = false;
+		emission.enabled = false;
 	}
 
 
@@ -1648,19 +1648,19 @@ LevelStarScores[0,2,2] = 300;
 
 		transformPos = new Vector3[objectCount];
 		transformRot = new Quaternion[objectCount];
-		for (int var = 0; var < objectCount; var++)
+		for (int i = 0; i < objectCount; i++)
 		{
-			transformPos[var] = objects[var].transform.position;
-			transformRot[var] = objects[var].transform.rotation;
+			transformPos[i] = objects[i].transform.position;
+			transformRot[i] = objects[i].transform.rotation;
 		}
 	}
 
 	public void ResetObjects()
 	{
-		for (int var = 0; var < objectCount; var++)
+		for (int i = 0; i < objectCount; i++)
 		{
-			objects[var].transform.position = transformPos[var];
-			objects[var].transform.rotation = transformRot[var];
+			objects[i].transform.position = transformPos[i];
+			objects[i].transform.rotation = transformRot[i];
 		}
 		
 	}

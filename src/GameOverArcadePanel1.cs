@@ -29,8 +29,7 @@ public class GameOverArcadePanel1 : MonoBehaviour
     {
         transform.DOMove(gameScript.inGamePanel.transform.position, 0.5f).SetEase(Ease.OutCubic);
 
-        string LevelBoardName = "ALS" + gameScript.Level.ToString();
-        string ClassBoardName = "ALC" + gameScript.Level;
+        string levelScoreKey = "ALS" + gameScript.Level.ToString();
 
         if (winnerBool)
         {
@@ -43,7 +42,7 @@ public class GameOverArcadePanel1 : MonoBehaviour
             ButtonLabel.text = "Play Again";
         }
 
-        if (Mathf.RoundToInt(gameScript.levelArcadeScore) >= PlayerPrefs.GetInt(LevelBoardName, 0))
+        if (Mathf.RoundToInt(gameScript.levelArcadeScore) >= PlayerPrefs.GetInt(levelScoreKey, 0))
         {
             HighScoreGroup.SetActive(true);
             LowerScoreGroup.SetActive(false);
@@ -80,10 +79,10 @@ public class GameOverArcadePanel1 : MonoBehaviour
             LowerScoreGroup.SetActive(true);
 
             LowerScore.text = Mathf.RoundToInt(gameScript.levelArcadeScore).ToString();
-            LowerCurrentHigh.text = PlayerPrefs.GetInt(LevelBoardName).ToString();
-            Debug.Log(LevelBoardName);
+            LowerCurrentHigh.text = PlayerPrefs.GetInt(levelScoreKey).ToString();
+            Debug.Log(levelScoreKey);
 
-            int currenthigh = PlayerPrefs.GetInt(LevelBoardName);
+            int currenthigh = PlayerPrefs.GetInt(levelScoreKey);
 
             int starscore1 = gameScript.ArcadeLevelStarScores[gameScript.Level-1, 0];
             int starscore2 = gameScript.ArcadeLevelStarScores[gameScript.Level-1, 1];
@@ -136,32 +135,32 @@ public class GameOverArcadePanel1 : MonoBehaviour
             secondstring = string.Empty;
         }
 
-        int tempLevel, tempJump;
+        int nextLevel, nextJump;
 
         if (gameScript.JumpNumber <= 9)
         {
-            tempJump = gameScript.JumpNumber + 1;
-            tempLevel = gameScript.Level;
+            nextJump = gameScript.JumpNumber + 1;
+            nextLevel = gameScript.Level;
         }
         else
         {
-            tempLevel = gameScript.Level + 1;
-            tempJump = 1;
+            nextLevel = gameScript.Level + 1;
+            nextJump = 1;
         }
 
-        string unlockstring = "L" + tempLevel + "J" + tempJump;
+        string keyNextJump = "L" + nextLevel + "J" + nextJump;
 
-        if (PlayerPrefs.GetInt(unlockstring) == 0 || !PlayerPrefs.HasKey(unlockstring))
+        if (PlayerPrefs.GetInt(keyNextJump) == 0 || !PlayerPrefs.HasKey(keyNextJump))
         {
             firststring = "Next Jump Unlocked";
         }
         else if (winnerBool)
         {
-            firststring = "Next Jump L" + tempLevel + "J" + tempJump;
+            firststring = "Next Jump L" + nextLevel + "J" + nextJump;
         }
         else
         {
-            firststring = "Next Jump L" + tempLevel + "J1";
+            firststring = "Next Jump L" + nextLevel + "J1";
         }
 
         ReadOutLabel.text = firststring + secondstring;

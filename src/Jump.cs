@@ -163,7 +163,7 @@ public class Jump : MonoBehaviour
     public SpriteRenderer fronthandsp2;
     public SpriteRenderer frontforearmsp2;
 
-    RaycastHit raycstht;
+    RaycastHit raycastHit;
     public GameObject RayPointFoot;
     public LayerMask mask;
 
@@ -360,7 +360,7 @@ public class Jump : MonoBehaviour
 
                 gameScript.onFinishTrigger = false;
 
-                UnFreezeFreezeFootRotation();
+                UnFreezeFootRotation();
 
 			    if (isLanding)
 			    {
@@ -611,15 +611,15 @@ public class Jump : MonoBehaviour
 
     public void checkHeightLanding ()
     {
-        Physics.Raycast(RayPointFoot.transform.position, Vector3.down * 100, out raycstht, 100, mask);
-        Debug.DrawRay(raycstht.point, raycstht.normal * 10, Color.white, 5f);
-        if ((RayPointFoot.transform.position.y - raycstht.point.y) > 0.5)
+        Physics.Raycast(RayPointFoot.transform.position, Vector3.down * 100, out raycastHit, 100, mask);
+        Debug.DrawRay(raycastHit.point, raycastHit.normal * 10, Color.white, 5f);
+        if ((RayPointFoot.transform.position.y - raycastHit.point.y) > 0.5)
         {
             if (frontFoot.GetComponent<Rigidbody> ().velocity.y < -2.5)
             {
                 step = 5;
 
-                UnFreezeFreezeFootRotation();
+                UnFreezeFootRotation();
                 SetCurrentRot();
                 newrotFrontCalf = 40f;
                 newrotbackCalf = 40f;
@@ -668,10 +668,10 @@ public class Jump : MonoBehaviour
 
     public float GetNormalAngle()
     {
-        Physics.Raycast(RayPointFoot.transform.position, Vector3.down * 100, out raycstht, 100, mask);
-        Debug.DrawRay(raycstht.point, raycstht.normal * 10, Color.white, 5f);
-        float angle = Vector3.Angle(Vector3.up, raycstht.normal);
-        if (raycstht.normal.x < 0)
+        Physics.Raycast(RayPointFoot.transform.position, Vector3.down * 100, out raycastHit, 100, mask);
+        Debug.DrawRay(raycastHit.point, raycastHit.normal * 10, Color.white, 5f);
+        float angle = Vector3.Angle(Vector3.up, raycastHit.normal);
+        if (raycastHit.normal.x < 0)
         {
             angle = -angle;
         }
@@ -719,7 +719,7 @@ public class Jump : MonoBehaviour
 	    backFoot.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
     }
 
-    public void UnFreezeFreezeFootRotation ()
+    public void UnFreezeFootRotation ()
     {
 	    frontFoot.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
 	    backFoot.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;

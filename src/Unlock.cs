@@ -187,7 +187,7 @@ public class Unlock : MonoBehaviour {
         {
             // Counts jumps scoring over 40 across levels 1 to 8 and jumps 1 to 10, capped at 10.
             // For example, 13 such jumps give 10.
-            int LevelsCompletedWith50 = 0;
+            int jumpsScoredOver40 = 0;
             for (int i = 0; i <= 7; i++)
             {
                 for (int k = 0; k <= 9; k++)
@@ -195,11 +195,11 @@ public class Unlock : MonoBehaviour {
                     string key = "L" + (i + 1) + "J" + (k + 1);
                     if (PlayerPrefs.GetInt(key) > 40)
                     {
-                        LevelsCompletedWith50++;
+                        jumpsScoredOver40++;
                     }
                 }
             }
-            UnlockEvents = Mathf.Clamp(LevelsCompletedWith50, 0, 10);
+            UnlockEvents = Mathf.Clamp(jumpsScoredOver40, 0, 10);
         }
 
     }
