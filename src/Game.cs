@@ -872,7 +872,7 @@ LevelStarScores[0,2,2] = 300;
 
 	public void resetMultiLabel()
 	{
-		multiplierLabel.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+		multiplierLabel.gameObject.transform.localScale = Vector3.one;
 	}
 
 	public void resetmultiplier()
@@ -1252,7 +1252,7 @@ LevelStarScores[0,2,2] = 300;
 		fadeoutoblack(0.25f);
 		yield return new WaitForSeconds(0.25f);
 		titlePanel.SetActive(true);
-		titlePanel.transform.localPosition = new Vector3(0,0);
+		titlePanel.transform.localPosition = Vector3.zero;
 		SwitchToMenuCameras();
 
 		DOTween.To(() => titlePanel.GetComponent<CanvasGroup>().alpha, x => titlePanel.GetComponent<CanvasGroup>().alpha = x, 1f, 0.5f);

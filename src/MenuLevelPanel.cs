@@ -95,7 +95,7 @@ public class MenuLevelPanel : MonoBehaviour
             GameObject go = Instantiate(prefab);
             go.transform.SetParent(transform);
             go.GetComponent<RectTransform>().anchoredPosition = spot;
-            go.GetComponent<RectTransform>().localScale = Vector3.one * 1;
+            go.GetComponent<RectTransform>().localScale = Vector3.one;
             go.GetComponent<JumpPrefab>().jumpNumber = i;
             go.GetComponent<JumpPrefab>().Level = LevelNum;
             go.GetComponent<JumpPrefab>().gameScript = gamescript;
